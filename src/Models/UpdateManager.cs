@@ -1,6 +1,5 @@
 using Common.Data._UpdateInformation;
 using DriverInformation.Desktop;
-using Microsoft.Runtime.CompilerServices;
 using SoftwareUpdateCheck;
 using SoftwareUpdateCheckLightTool.Models.FirmupdateTool;
 using SoftwareUpdateCheckLightTool.Models.Folder;

@@ -1,9 +1,4 @@
 using Livet;
-using Livet.Commands;
-using Livet.Messaging;
-using Livet.Messaging.IO;
-using Livet.EventListeners;
-using Livet.Messaging.Windows;
 
 using SoftwareUpdateCheckLightTool.Models;
 

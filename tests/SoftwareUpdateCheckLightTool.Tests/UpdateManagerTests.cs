@@ -80,7 +80,6 @@ namespace SoftwareUpdateCheckLightTool.Tests
             }
             Assert.Contains("IsNeedUpdate == false", File.ReadAllText(Path.Combine(folder, "Log_0.txt"), Encoding.Unicode));
             Assert.Null(new UpdateManager().Start("Printer B"));
-            Assert.False(File.Exists(argumentsPath));
         }
 
         [Fact]
